@@ -114,11 +114,12 @@ namespace WindowsGame1
         }
         public void LoadContent_Play(String playerName1, String playerName2, String mapName, int maxLives)
         {
-            // Players, tiles, spawn points and explosions are cleared so a new match starts empty
-            // and starts nothing from the previous one.
+            // Players, tiles, spawn points, shells and explosions are cleared so a new match starts
+            // empty and starts nothing from the previous one.
             ge.players.Clear();
             ge.tiles.Clear();
             ge.spawnpoints.Clear();
+            ge.bullets.Clear();
             explosions.Clear();
             ge.players.Add(Player.Load(new Player(), new Vector2(200, 500), 1, playerName1, maxLives, Content));
             ge.players.Add(Player.Load(new Player(), new Vector2(300, 500), 2, playerName2, maxLives, Content));
