@@ -59,9 +59,7 @@ namespace WindowsGame1.Tests
             game.Hold("Down", 10);
             Assert.Equal(570, P1.pos.Y);
 
-            Process.Start("xdotool", "keydown 105").WaitForExit();
-            game.Step(1);
-            Process.Start("xdotool", "keyup 105").WaitForExit();
+            game.Hold("105", 1); // Right Control's keycode: keydown Control_R holds both Controls here
             Assert.True(P1.shoot);
             Assert.False(P2.shoot);
         }
