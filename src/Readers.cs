@@ -16,99 +16,101 @@ namespace WindowsGame1
             // holds.
             int lines = Toolkit.CountLinesInFile(mapfile) - 1;
 
-            StreamReader sr = new StreamReader(mapfile);
-            sr.ReadLine();
-
-            for (int i = 0; i < lines; i++)
+            using (StreamReader sr = new StreamReader(mapfile))
             {
-                string s = sr.ReadLine();
+                sr.ReadLine();
 
-                // Lines starting with "/" are comments; an empty line makes Substring throw.
-                if (s.Substring(0, 1) != "/") //neni komentar
+                for (int i = 0; i < lines; i++)
                 {
-                    List<string> retvals = new List<string>();
+                    string s = sr.ReadLine();
 
-                    // Coordinates default to -100, so a tile whose values fail to parse becomes 0
-                    // and is still accepted, while a point would be rejected.
-                    int x = -100, y = -100;
-
-                    switch (Toolkit.getSetting(s, Toolkit.SettingType.name, "="))
+                    // Lines starting with "/" are comments; an empty line has no setting name and
+                    // matches no case below.
+                    if (!s.StartsWith("/")) //neni komentar
                     {
-                        case "tile":
+                        List<string> retvals = new List<string>();
 
-                            Tile t = null;
+                        // Coordinates default to -100, so a tile whose values fail to parse becomes 0
+                        // and is still accepted, while a point would be rejected.
+                        int x = -100, y = -100;
 
-                            retvals = FormConsole.ProcessCommand(Toolkit.getSetting(s, Toolkit.SettingType.value, "="), ';');
-                            if (retvals.Count > 2)
-                            {
-                                int.TryParse(retvals[0], out x);
-                                int.TryParse(retvals[1], out y);
+                        switch (Toolkit.getSetting(s, Toolkit.SettingType.name, "="))
+                        {
+                            case "tile":
 
-                                switch (retvals[2])
+                                Tile t = null;
+
+                                retvals = FormConsole.ProcessCommand(Toolkit.getSetting(s, Toolkit.SettingType.value, "="), ';');
+                                if (retvals.Count > 2)
                                 {
-                                    case "SmoothStone":
-                                        // Tiles from a map file are placed off the grid at the
-                                        // exact coordinates; other type names are ignored.
-                                        t = new Tile(new Microsoft.Xna.Framework.Vector2(x, y), Tile.TileTypes.SmoothStone, false);
-                                        break;
-                                    case "Bedrock":
-                                        t = new Tile(new Microsoft.Xna.Framework.Vector2(x, y), Tile.TileTypes.Bedrock, false);
-                                        break;
-                                    case "CobbleStone":
-                                        t = new Tile(new Microsoft.Xna.Framework.Vector2(x, y), Tile.TileTypes.CobbleStone, false);
-                                        break;
+                                    int.TryParse(retvals[0], out x);
+                                    int.TryParse(retvals[1], out y);
+
+                                    switch (retvals[2])
+                                    {
+                                        case "SmoothStone":
+                                            // Tiles from a map file are placed off the grid at the
+                                            // exact coordinates; other type names are ignored.
+                                            t = new Tile(new Microsoft.Xna.Framework.Vector2(x, y), Tile.TileTypes.SmoothStone, false);
+                                            break;
+                                        case "Bedrock":
+                                            t = new Tile(new Microsoft.Xna.Framework.Vector2(x, y), Tile.TileTypes.Bedrock, false);
+                                            break;
+                                        case "CobbleStone":
+                                            t = new Tile(new Microsoft.Xna.Framework.Vector2(x, y), Tile.TileTypes.CobbleStone, false);
+                                            break;
+                                    }
+
+                                    // Tiles accept zero coordinates, but spawn and drop points need
+                                    // both above zero.
+                                    if (t != null && x >= 0 && y >= 0)
+                                    {
+                                        mi.Tiles.Add(t);
+                                    }
                                 }
 
-                                // Tiles accept zero coordinates, but spawn and drop points need
-                                // both above zero.
-                                if (t != null && x >= 0 && y >= 0)
+                                break;
+
+                            case "spawnpoint":
+
+                                retvals = FormConsole.ProcessCommand(Toolkit.getSetting(s, Toolkit.SettingType.value, "="), ';');
+
+                                if (retvals.Count > 1)
                                 {
-                                    mi.Tiles.Add(t);
+                                    int.TryParse(retvals[0], out x);
+                                    int.TryParse(retvals[1], out y);
+
+                                    if (x > 0 && y > 0)
+                                    {
+                                        mi.SpawnPoints.Add(new Vector2(x, y));
+                                    }
                                 }
-                            }
 
-                            break;
+                                break;
 
-                        case "spawnpoint":
+                            case "droppoint":
 
-                            retvals = FormConsole.ProcessCommand(Toolkit.getSetting(s, Toolkit.SettingType.value, "="), ';');
+                                retvals = FormConsole.ProcessCommand(Toolkit.getSetting(s, Toolkit.SettingType.value, "="), ';');
 
-                            if (retvals.Count > 1)
-                            {
-                                int.TryParse(retvals[0], out x);
-                                int.TryParse(retvals[1], out y);
-
-                                if (x > 0 && y > 0)
+                                if (retvals.Count > 1)
                                 {
-                                    mi.SpawnPoints.Add(new Vector2(x, y));
+                                    int.TryParse(retvals[0], out x);
+                                    int.TryParse(retvals[1], out y);
+
+                                    if (x > 0 && y > 0)
+                                    {
+                                        mi.DropPoints.Add(new Vector2(x, y));
+                                    }
                                 }
-                            }
 
-                            break;
+                                break;
 
-                        case "droppoint":
-
-                            retvals = FormConsole.ProcessCommand(Toolkit.getSetting(s, Toolkit.SettingType.value, "="), ';');
-
-                            if (retvals.Count > 1)
-                            {
-                                int.TryParse(retvals[0], out x);
-                                int.TryParse(retvals[1], out y);
-
-                                if (x > 0 && y > 0)
-                                {
-                                    mi.DropPoints.Add(new Vector2(x, y));
-                                }
-                            }
-
-                            break;
-
+                        }
                     }
+
                 }
 
             }
-
-            sr.Close();
 
 
 

@@ -33,10 +33,10 @@ namespace WindowsGame1.Tests
         }
 
         [Fact]
-        public void MapReader_SkipsCommentsAndUnknownTiles_AndAddsDefaultsToFewSpawnPoints()
+        public void MapReader_SkipsCommentsBlankLinesAndUnknownTiles_AndAddsDefaultsToFewSpawnPoints()
         {
             string file = Path.GetTempFileName();
-            File.WriteAllLines(file, new[] { "map=rules", "/tile=64;64;Bedrock", "tile=64;128;Glass",
+            File.WriteAllLines(file, new[] { "map=rules", "", "/tile=64;64;Bedrock", "tile=64;128;Glass",
                 "tile=-64;128;Bedrock", "tile=0;128;CobbleStone", "spawnpoint=0;50", "spawnpoint=300;400" });
             MapInfo mi = MapReader.ReadMap(file);
             File.Delete(file);

@@ -30,7 +30,7 @@ namespace Toolkit1
             string[] setting = new string[2];
             try
             {
-                while (counter <= text.Length)
+                while (counter < text.Length)
                 {
                     if (text.Substring(counter, 1) == ch)
                     {
