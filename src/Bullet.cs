@@ -63,8 +63,8 @@ namespace WindowsGame1
                 bu.scale = 1f / (bu.tex2D.Bounds.Width / 9f);
 
             bu.colisionBox = new Rectangle(
-                (int)(bu.pos.X + ((bu.tex2D.Bounds.Width * bu.scale) / 2)),
-                (int)(bu.pos.Y + ((bu.tex2D.Bounds.Height * bu.scale) / 2)), 10, 10);
+                (int)(bu.pos.X + ((bu.tex2D.Bounds.Width * bu.scale) / 2) - 10),
+                (int)(bu.pos.Y + ((bu.tex2D.Bounds.Height * bu.scale) / 2) - 10), 10, 10);
 
             return bu;
         }
@@ -73,9 +73,9 @@ namespace WindowsGame1
         {
             // These copies of the old position are not read again in this method.
             float tmpPosX = bu.pos.X, tmpPosY = bu.pos.Y;
-            // Per-frame step: fast moves speed+3 (11 at the default 8), strong moves speed-2 (6);
-            // ricochet has no branch here, so it does not move.
-            if (bu.type == BulletType.normal)
+            // Per-frame step: normal and ricochet move speed (8), fast moves speed+3 (11), strong
+            // moves speed-2 (6).
+            if (bu.type == BulletType.normal || bu.type == BulletType.ricochet)
             {
                 // Rotation 0 points up the screen, so Y falls with cosine and X grows with sine.
                 bu.pos.Y -= bu.speed * (float)Math.Cos(bu.rotation);
@@ -148,7 +148,7 @@ namespace WindowsGame1
                         }
 
                         r.X = tiles[i].colisionBox.X + tiles[i].colisionBox.Width - 10;
-                        r.Y = tiles[i].colisionBox.Y - 10;
+                        r.Y = tiles[i].colisionBox.Y + 5;
                         r.Width = 5;
                         r.Height = tiles[i].colisionBox.Height - 5;
 
@@ -229,8 +229,9 @@ namespace WindowsGame1
 
                         SoundManager.PlayEffect(SoundManager.FXtype.explosion, 0.5f, Content);
                         timer.Interval = 2000;
-                        // A handler is added on every kill and never removed, so after several
-                        // kills one tick calls timer_Tick several times.
+                        // The handler is removed before it is added, so one tick calls timer_Tick
+                        // once however many kills there were.
+                        timer.Tick -= new EventHandler(timer_Tick);
                         timer.Tick += new EventHandler(timer_Tick);
                         timer.Start();
 
@@ -243,7 +244,7 @@ namespace WindowsGame1
                 }
             }
 
-            // The box is rebuilt from the new position with a -10 offset that Load does not apply.
+            // The box is rebuilt from the new position with the same -10 offset as in Load.
             bu.colisionBox.X = (int)(bu.pos.X + ((bu.tex2D.Bounds.Width * bu.scale) / 2) - 10);
             bu.colisionBox.Y = (int)(bu.pos.Y + ((bu.tex2D.Bounds.Height * bu.scale) / 2) - 10);
             pl2 = players;

@@ -88,6 +88,12 @@ namespace WindowsGame1.Tests
                 game.Step(40);
             }
             Assert.DoesNotContain(Game1.ge.tiles, t => t.pos == new Vector2(352, 288));
+
+            // A ricochet shell travels at the normal speed.
+            P1.bulletType = Bullet.BulletType.ricochet;
+            P1.shoot = true;
+            game.Step(3);
+            Assert.Equal(484, Game1.ge.bullets.Single().pos.Y, 1);
         }
 
         [Fact]
