@@ -29,6 +29,10 @@ namespace WindowsGame1
         public List<Explosion> explosions;
         public MapMaker mapMaker;
         public FormMapMaker fmm;
+        /// <summary>
+        /// A 1x1 white texture that the debug view stretches into outlines.
+        /// </summary>
+        public Texture2D pixel;
 
         public enum Box_type
         {
@@ -100,6 +104,8 @@ namespace WindowsGame1
         protected override void LoadContent()
         {
             spriteBatch = new SpriteBatch(GraphicsDevice);
+            pixel = new Texture2D(GraphicsDevice, 1, 1);
+            pixel.SetData(new[] { Color.White });
             mapMaker = new MapMaker(Content, this);
             fmm = new FormMapMaker(this);
             ge.menubuttons.Add(MenuButton.Load(new MenuButton(), new Rectangle(Window.ClientBounds.Width / 2 - 180, Window.ClientBounds.Height / 2 - 17 + 50, 400, 35), "Start game", "play", Content));
@@ -114,8 +120,9 @@ namespace WindowsGame1
         }
         public void LoadContent_Play(String playerName1, String playerName2, String mapName, int maxLives)
         {
-            // Players, tiles, spawn points, shells and explosions are cleared so a new match starts
-            // empty and starts nothing from the previous one.
+            // Players, tiles, spawn points, shells, explosions and the box are cleared so a new match
+            // starts empty and starts nothing from the previous one.
+            box = new Rectangle(-100, -100, 32, 32);
             ge.players.Clear();
             ge.tiles.Clear();
             ge.spawnpoints.Clear();
@@ -157,15 +164,18 @@ namespace WindowsGame1
 
             // The timer is stopped and given a new delay of 20.6 to 55 seconds; the shown code
             // re-enables it only in StartNewGame.
+            // One generator serves the whole method: generators made in the same instant share a
+            // time-based seed and would give X and Y from the same sequence.
+            Random random = new Random();
             timer1.Stop();
-            timer1.Interval = 20000 + new Random().Next(600, 35000);
+            timer1.Interval = 20000 + random.Next(600, 35000);
             // Picks random positions until the box overlaps no player and no tile. X ranges from
             // 32 to 991 and Y from 32 to 567 at 1024x700, keeping the box clear of the edges and
             // of the bottom 100 pixels.
             while (true)
             {
                 bool canSpawn = false;
-                box = new Rectangle(new Random().Next(32, graphics.PreferredBackBufferWidth - 32), new Random().Next(32, graphics.PreferredBackBufferHeight - 32 - 100), 32, 32);
+                box = new Rectangle(random.Next(32, graphics.PreferredBackBufferWidth - 32), random.Next(32, graphics.PreferredBackBufferHeight - 32 - 100), 32, 32);
                 foreach (Player p in ge.players)
                     if (BoxColision.GetColision(box, p.colisionBox).colision) canSpawn = true;
                 foreach (Tile t in ge.tiles)
@@ -174,7 +184,7 @@ namespace WindowsGame1
             }
             // Next(1, 140) yields 1 to 139, so health covers 64 of 139 values (about 46%), fast
             // bullet 36 (about 26%) and strong bullet 39 (about 28%).
-            int r = new Random().Next(1, 140);
+            int r = random.Next(1, 140);
             if (r >= 1 && r < 65) box_type = Box_type.health;
             if (r >= 65 && r < 101) box_type = Box_type.fast_bullet;
             if (r >= 101 && r < 141) box_type = Box_type.strong_bullet;
@@ -295,12 +305,14 @@ namespace WindowsGame1
                         if (ge.bullets[i].pos.X > Window.ClientBounds.Width + 100 || ge.bullets[i].pos.X < -100 || ge.bullets[i].pos.Y > Window.ClientBounds.Height + 100 || ge.bullets[i].pos.Y < -100)
                         {
                             ge.bullets.RemoveAt(i);
+                            i--;
                         }
                         else
                         {
                             if (ge.bullets[i].colised == true)
                             {
                                 ge.bullets.RemoveAt(i);
+                                i--;
                             }
                         }
                     }
@@ -483,13 +495,13 @@ namespace WindowsGame1
                                                 }
                                                 if (canBe)
                                                 {
-                                                    // With Alt held, a free tile is added off-grid at
-                                                    // the cursor; without Alt, only grid tiles are
-                                                    // retyped in place.
+                                                    // With Alt held, one free tile is added off-grid at
+                                                    // the cursor and the search stops; without Alt,
+                                                    // only grid tiles are retyped in place.
                                                     if (Keyboard.GetState().IsKeyDown(Keys.LeftAlt) || Keyboard.GetState().IsKeyDown(Keys.RightAlt))
                                                     {
                                                         mapMaker.tiles.Add(Tile.Load(new Tile(new Vector2(mouseBox.X, mouseBox.Y), newTileType, false), Content));
-                                                        i++;
+                                                        break;
                                                     }
                                                     else
                                                     {
@@ -654,8 +666,6 @@ namespace WindowsGame1
 
                             if (debug)
                             {
-                                var pixel = new Texture2D(GraphicsDevice, 1, 1);
-                                pixel.SetData(new[] { Color.White });
                                 int borderWidth = 1;
                                 foreach (Vector2 v in ge.spawnpoints)
                                 {

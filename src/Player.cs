@@ -409,15 +409,14 @@ namespace WindowsGame1
         {
             GameWindow w = game1.Window;
             // Keeps the sprite inside the window, with 100 pixels at the bottom reserved. The left
-            // and top tests use texture height as the half-extent, while the right edge uses
-            // width, so non-square textures clamp unevenly.
+            // and right tests use texture width as the half-extent, the top and bottom height.
             if (pl.pos.X + pl.tex2D.Width * pl.scale / 2 > w.ClientBounds.Width)
             {
                 pl.pos.X = w.ClientBounds.Width - pl.tex2D.Width * pl.scale / 2;
             }
-            if (pl.pos.X < 0 + pl.tex2D.Height * pl.scale / 2)
+            if (pl.pos.X < 0 + pl.tex2D.Width * pl.scale / 2)
             {
-                pl.pos.X = 0 + pl.tex2D.Height * pl.scale / 2;
+                pl.pos.X = 0 + pl.tex2D.Width * pl.scale / 2;
             }
             if (pl.pos.Y + pl.tex2D.Height * pl.scale / 2 > w.ClientBounds.Height - 100)
             {
@@ -437,10 +436,8 @@ namespace WindowsGame1
             if (debug)
             {
                 int border = 2;
-                // In debug mode a new 1x1 texture is created on every draw call, which allocates a
-                // GPU resource each frame.
-                Texture2D t = new Texture2D(g.GraphicsDevice, 1, 1);
-                t.SetData<Color>(new Color[] { Color.White });
+                // The game's one 1x1 white texture, stretched into the outline.
+                Texture2D t = g.pixel;
                 // LEFT
                 spriteBatch.Draw(t, new Rectangle(pl.colisionBox.Left,
                                                     pl.colisionBox.Top,
