@@ -71,8 +71,6 @@ namespace WindowsGame1
 
         public static Bullet Update(Bullet bu, HUD hud, out List<Player> pl2, Game1 game1, ContentManager Content )
         {
-            // These copies of the old position are not read again in this method.
-            float tmpPosX = bu.pos.X, tmpPosY = bu.pos.Y;
             // Per-frame step: normal and ricochet move speed (8), fast moves speed+3 (11), strong
             // moves speed-2 (6).
             if (bu.type == BulletType.normal || bu.type == BulletType.ricochet)

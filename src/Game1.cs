@@ -348,9 +348,6 @@ namespace WindowsGame1
                         ge.players[i] = Player.KeyEvents(ge.players[i], this);
                         ge.players[i] = Player.Colision(ge.players[i], this);
 
-                        // The bullet count is read here but not used after this point.
-                        int b = ge.bullets.Count;
-
                         if (ge.players[i].shoot)
                             if (!ge.players[i].shooted)
                             {

@@ -64,18 +64,14 @@ namespace Toolkit1
         {
             List<string> lst = new List<string>();
             int counter = 0;
-            int counter2 = 0;
-            int lastPos = 0;
 
-            while (counter2 < text.Length)
+            while (counter < text.Length)
             {
-                if (text.Substring(counter2, 1) == "/")
+                if (text.Substring(counter, 1) == "/")
                 {
-                    lst.Add(text.Substring(0, (counter2)));
-                    lastPos = counter2;
-                    counter++;
+                    lst.Add(text.Substring(0, counter));
                 }
-                counter2++;
+                counter++;
             }
 
             return lst;
