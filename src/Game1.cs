@@ -692,7 +692,7 @@ namespace WindowsGame1
                                         spriteBatch.Draw(ge.textures.star_center, new Vector2(709, 345), starColor);
                                         spriteBatch.Draw(ge.textures.end_frame, new Rectangle(109, 125, 800, 500), Color.White);
                                         spriteBatch.DrawString(ge.textures.comic_sans, Win, new Vector2(511 - winXLength / 2, 200), Color.Black);
-                                        spriteBatch.Draw(p.tex2D, new Vector2(525 + p.tex2D.Height / 2, 150), null, Color.White, MathHelper.ToRadians(315), new Vector2((float)p.tex2D.Height, (float)p.tex2D.Width), 1, SpriteEffects.None, 1);
+                                        spriteBatch.Draw(p.tex2D, new Vector2(525 + p.tex2D.Height / 2, 150), null, Color.White, MathHelper.ToRadians(315), new Vector2(p.tex2D.Height, p.tex2D.Width), 1, SpriteEffects.None, 1);
                                     }
                             }
 

@@ -51,13 +51,13 @@ namespace WindowsGame1
                                         case "SmoothStone":
                                             // Tiles from a map file are placed off the grid at the
                                             // exact coordinates; other type names are ignored.
-                                            t = new Tile(new Microsoft.Xna.Framework.Vector2(x, y), Tile.TileTypes.SmoothStone, false);
+                                            t = new Tile(new Vector2(x, y), Tile.TileTypes.SmoothStone, false);
                                             break;
                                         case "Bedrock":
-                                            t = new Tile(new Microsoft.Xna.Framework.Vector2(x, y), Tile.TileTypes.Bedrock, false);
+                                            t = new Tile(new Vector2(x, y), Tile.TileTypes.Bedrock, false);
                                             break;
                                         case "CobbleStone":
-                                            t = new Tile(new Microsoft.Xna.Framework.Vector2(x, y), Tile.TileTypes.CobbleStone, false);
+                                            t = new Tile(new Vector2(x, y), Tile.TileTypes.CobbleStone, false);
                                             break;
                                     }
 
