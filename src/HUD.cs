@@ -56,10 +56,10 @@ namespace WindowsGame1
 
         public static void Draw(HUD hud, GameEnvironment ge, Game1 game, SpriteBatch spriteBatch)
         {
-            // Each bar's full width of 200 is scaled by the health fraction, so the bar shrinks
+            // Each bar's full width of HPwidth is scaled by the health fraction, so the bar shrinks
             // from the right. This overwrites the width set in Load on every frame.
-            hud.healthrect.Width = (int)(200f * (ge.players[0].stats.health / ge.players[0].stats.maxhealth));
-            hud.healthrect2.Width = (int)(200f * (ge.players[1].stats.health / ge.players[1].stats.maxhealth));
+            hud.healthrect.Width = (int)(HPwidth * (ge.players[0].stats.health / ge.players[0].stats.maxhealth));
+            hud.healthrect2.Width = (int)(HPwidth * (ge.players[1].stats.health / ge.players[1].stats.maxhealth));
 
             // Draw the panel first, so the bars and text are drawn over it within the same batch.
             spriteBatch.Draw(hud.hudtex, hud.hudrect, Color.White);
