@@ -174,13 +174,13 @@ namespace WindowsGame1
             // of the bottom 100 pixels.
             while (true)
             {
-                bool canSpawn = false;
+                bool blocked = false;
                 box = new Rectangle(random.Next(32, graphics.PreferredBackBufferWidth - 32), random.Next(32, graphics.PreferredBackBufferHeight - 32 - 100), 32, 32);
                 foreach (Player p in ge.players)
-                    if (BoxColision.GetColision(box, p.colisionBox).colision) canSpawn = true;
+                    if (BoxColision.GetColision(box, p.colisionBox).colision) blocked = true;
                 foreach (Tile t in ge.tiles)
-                    if (BoxColision.GetColision(box, t.colisionBox).colision) canSpawn = true;
-                if (!canSpawn) break;
+                    if (BoxColision.GetColision(box, t.colisionBox).colision) blocked = true;
+                if (!blocked) break;
             }
             // Next(1, 140) yields 1 to 139, so health covers 64 of 139 values (about 46%), fast
             // bullet 36 (about 26%) and strong bullet 39 (about 28%).
@@ -461,8 +461,8 @@ namespace WindowsGame1
                                                     }
                                                     foreach (Vector2 v in mapMaker.spawnPoints)
                                                     {
-                                                        Rectangle candidate = new Rectangle((int)(v.X) - 40, (int)(v.Y) - 50, 80, 100);
-                                                        if (BoxColision.GetColision(new Rectangle(mouseBox.X - 40, mouseBox.Y - 50, 80, 100), candidate).colision)
+                                                        Rectangle spawnZone = new Rectangle((int)(v.X) - 40, (int)(v.Y) - 50, 80, 100);
+                                                        if (BoxColision.GetColision(new Rectangle(mouseBox.X - 40, mouseBox.Y - 50, 80, 100), spawnZone).colision)
                                                         {
                                                             canBe = false;
                                                             break;
@@ -483,8 +483,8 @@ namespace WindowsGame1
                                                 canBe = true;
                                                 foreach (Vector2 v in mapMaker.spawnPoints)
                                                 {
-                                                    Rectangle candidate = new Rectangle(((int)(v.X) - 40), (int)(v.Y) - 50, 80, 100);
-                                                    if (BoxColision.GetColision(mapMaker.tiles[i].colisionBox, candidate).colision)
+                                                    Rectangle spawnZone = new Rectangle(((int)(v.X) - 40), (int)(v.Y) - 50, 80, 100);
+                                                    if (BoxColision.GetColision(mapMaker.tiles[i].colisionBox, spawnZone).colision)
                                                     {
                                                         canBe = false;
                                                         break;
@@ -535,8 +535,8 @@ namespace WindowsGame1
                                     }
                                     for (int i = 0; i < mapMaker.spawnPoints.Count; i++)
                                     {
-                                        Rectangle candidate = new Rectangle(((int)(mapMaker.spawnPoints[i].X) - 40), (int)(mapMaker.spawnPoints[i].Y) - 50, 80, 100);
-                                        if (BoxColision.GetColision(mouseBox, candidate).colision)
+                                        Rectangle spawnZone = new Rectangle(((int)(mapMaker.spawnPoints[i].X) - 40), (int)(mapMaker.spawnPoints[i].Y) - 50, 80, 100);
+                                        if (BoxColision.GetColision(mouseBox, spawnZone).colision)
                                         {
                                             mapMaker.spawnPoints.RemoveAt(i);
                                             i--;
