@@ -162,8 +162,8 @@ namespace WindowsGame1
         public void SpawnBox()
         {
 
-            // The timer is stopped and given a new delay of 20.6 to 55 seconds; the shown code
-            // re-enables it only in StartNewGame.
+            // The timer is stopped and given a new delay of 20.6 to 55 seconds; it starts again
+            // when a match starts or a tank or a shell takes the box.
             // One generator serves the whole method: generators made in the same instant share a
             // time-based seed and would give X and Y from the same sequence.
             Random random = new Random();

@@ -365,7 +365,7 @@ namespace WindowsGame1
             }
             // The pickup is tested against the box rebuilt above, so it reflects this update's
             // movement. Collecting a box parks it at (-100,-100), off screen, and enables timer1,
-            // which is expected to bring it back.
+            // whose tick spawns the next box.
             if(BoxColision.GetColision(game1.box, pl.colisionBox).colision)
             {
                 switch(game1.box_type)
